@@ -3,15 +3,12 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using ELSAVEL.Others;
-using ELSAVEL.Factories;
 using ELSAVEL.Screens;
 
 
 using Nope = FlatRedBall.Math.MathFunctions;
 using FlatRedBall;
-using Microsoft.Xna.Framework.GamerServices;
 using FlatRedBall.Graphics;
-using ELSAVEL.Misc;
 using FlatRedBall.Graphics.Animation;
 using Microsoft.Xna.Framework.Audio;
 

@@ -1,5 +1,7 @@
 using System;
+#if WINDOWS || XBOX
 using System.Windows.Forms;
+#endif
 
 namespace ELSAVEL
 {
@@ -28,6 +30,20 @@ namespace ELSAVEL
                     + Environment.NewLine + Environment.NewLine 
                     + ex.ToString(), "Fatal error", MessageBoxButtons.OK, MessageBoxIcon.Error, 
                     MessageBoxDefaultButton.Button1);
+            }
+        }
+    }
+#else
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        static void Main(string[] args)
+        {
+            using (Game1 game = new Game1())
+            {
+                game.Run();
             }
         }
     }

@@ -7,7 +7,6 @@ using FlatRedBall.Input;
 using Microsoft.Xna.Framework.Input;
 using FarseerPhysics.Dynamics;
 using FarseerPhysics.Factories;
-using FarseerPhysics.Common;
 using ELSAVEL.Displays;
 
 namespace ELSAVEL.Entities

@@ -3,7 +3,6 @@ using FarseerPhysics.Factories;
 using FarseerPhysics.Dynamics;
 using Microsoft.Xna.Framework;
 using FlatRedBall;
-using FlatRedBall.DeviceSensors;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace ELSAVEL.Entities

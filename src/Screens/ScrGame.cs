@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FlatRedBall.Screens;
 using ELSAVEL.Others;
 using FlatRedBall;
 using FlatRedBall.Input;
@@ -24,6 +23,11 @@ namespace ELSAVEL.Screens
     /// </summary>
     public class ScrGame : Screen
     {
+        /// <summary>
+        /// Screen units to physics units.
+        /// </summary>
+        public const float toPhysicsConversionRatio = Info.PhysicsScale;
+
         public enum GameStates
         {
             Initializing,

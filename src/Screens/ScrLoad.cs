@@ -1,4 +1,3 @@
-using FlatRedBall.Screens;
 using ELSAVEL.Others;
 using FlatRedBall.Graphics;
 using FlatRedBall;

@@ -81,6 +81,14 @@ namespace ELSAVEL.Screens
         #region Public methods
 
         /// <summary>
+        /// Called once by the screen manager when the screen is created, before its first Activity.
+        /// </summary>
+        /// <param name="addToManagers">Whether the screen's objects are added to the managers</param>
+        public virtual void Initialize(bool addToManagers)
+        {
+        }
+
+        /// <summary>
         /// Clears and destroys all objects included in this screen.
         /// </summary>
         public virtual void Destroy()
@@ -196,7 +204,7 @@ namespace ELSAVEL.Screens
             }
             // This cast assumes that only a ScrGame calls this method, because it needs its
             // Camera.
-            MyLayer layer = new MyLayer(((ScrGame)this).Camera);
+            MyLayer layer = new MyLayer(((ScrGame)this).CameraController.Camera);
             this.AddLayer(layer);
             layer.AddEntity(entity, type);
         }
