@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -24,8 +26,11 @@ namespace ELSAVEL.Tests
 
         static GameHost current;
 
+        static readonly ManualResetEventSlim starting = new ManualResetEventSlim();
+
         readonly ConcurrentQueue<Action> updates = new ConcurrentQueue<Action>();
-        readonly Thread thread;
+        readonly ManualResetEventSlim exited = new ManualResetEventSlim();
+        Exception failure;
         int frames;
 
         #endregion
@@ -34,68 +39,67 @@ namespace ELSAVEL.Tests
         public Game1 Game1 { get; private set; }
 
         /// <summary>
-        /// The screen of the first frame.
+        /// Each screen the game has shown, with the frame it was first seen on.
         /// </summary>
-        public Screen FirstScreen { get; private set; }
+        public List<(int Frame, Screen Screen)> Screens { get; } = new List<(int, Screen)>();
 
-        public bool Exited { get { return !thread.IsAlive; } }
+        public bool Exited { get { return exited.IsSet; } }
 
         #endregion
 
-        GameHost(Game1 game, Thread thread) : base(game)
+        GameHost(Game1 game) : base(game)
         {
             Game1 = game;
-            this.thread = thread;
             game.Components.Add(this);
         }
 
         /// <summary>
-        /// The running game; a new one is started when there is none or it has exited.
+        /// The one game of the test run (MonoGame runs one game a process), started on first use
+        /// and left to reach the menu by itself.
         /// </summary>
         public static GameHost Current
         {
             get
             {
-                if (current == null || current.Exited)
-                    StartNew();
-                return current;
-            }
-        }
-
-        /// <summary>
-        /// Ends the running game, if any, and starts a new one. The game is created and run on
-        /// its own thread, which owns its window and GL context.
-        /// </summary>
-        public static GameHost StartNew()
-        {
-            if (current != null && !current.Exited)
-            {
-                current.Run(() => current.Game1.Exit());
-                current.thread.Join();
-            }
-            ManualResetEventSlim created = new ManualResetEventSlim();
-            Thread thread = null;
-            thread = new Thread(() =>
-            {
-                using (Game1 game = new Game1())
+                lock (starting)
                 {
-                    current = new GameHost(game, thread);
-                    created.Set();
-                    game.Run();
+                    if (current == null)
+                    {
+                        Thread thread = new Thread(() =>
+                        {
+                            try
+                            {
+                                using (Game1 game = new Game1())
+                                {
+                                    current = new GameHost(game);
+                                    starting.Set();
+                                    game.Run();
+                                }
+                            }
+                            catch (Exception e)
+                            {
+                                current.failure = e;
+                            }
+                            current.exited.Set();
+                            starting.Set();
+                        });
+                        thread.IsBackground = true;
+                        thread.Start();
+                        starting.Wait();
+                        current.WaitFor(() => ScreenManager.CurrentScreen is ScrMenu, 900);
+                    }
+                    return current;
                 }
-            });
-            thread.Start();
-            created.Wait();
-            return current;
+            }
         }
 
         #region Frames
 
         public override void Update(GameTime gameTime)
         {
-            if (FirstScreen == null)
-                FirstScreen = ScreenManager.CurrentScreen;
             frames++;
+            if (Screens.Count == 0 || Screens[Screens.Count - 1].Screen != ScreenManager.CurrentScreen)
+                Screens.Add((frames, ScreenManager.CurrentScreen));
             Action action;
             while (updates.TryDequeue(out action))
                 action();
@@ -116,7 +120,7 @@ namespace ELSAVEL.Tests
                 done.Set();
             });
             while (!done.Wait(100))
-                Assert.False(Exited, "the game has exited");
+                Assert.False(Exited, "the game has exited: " + failure);
             if (error != null)
                 throw new Exception("on the game thread", error);
             return result;
@@ -151,6 +155,28 @@ namespace ELSAVEL.Tests
             return Run(() => frames) - start;
         }
 
+        /// <summary>
+        /// Moves the running game to a screen through Game1, as the game does, and returns it.
+        /// </summary>
+        public T MoveTo<T>(Action move) where T : Screen
+        {
+            WaitFor(() => !(ScreenManager.CurrentScreen is ScrLoad), 10);
+            Screen before = Run(() => ScreenManager.CurrentScreen);
+            Run(move);
+            WaitFor(() => ScreenManager.CurrentScreen != before, 10);
+            return Assert.IsType<T>(Run(() => ScreenManager.CurrentScreen));
+        }
+
+        public ScrGame NewGame()
+        {
+            return MoveTo<ScrGame>(() => Game1.StartGameFromMenu());
+        }
+
+        public ScrMenu Menu()
+        {
+            return MoveTo<ScrMenu>(() => Game1.GoToMenu());
+        }
+
         #endregion
         #region Keys
 
@@ -176,6 +202,16 @@ namespace ELSAVEL.Tests
         }
 
         /// <summary>
+        /// Presses a key that ends the game loop; true when the loop has ended.
+        /// </summary>
+        public bool PressToExit(Keys key)
+        {
+            KeyDown(key);
+            PushKey(0x301, key);
+            return exited.Wait(10000);
+        }
+
+        /// <summary>
         /// An SDL keyboard event: type, then the key symbol at byte 20.
         /// </summary>
         static void PushKey(uint type, Keys key)
@@ -197,6 +233,14 @@ namespace ELSAVEL.Tests
         public static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>
+        /// An internal static list of the engine stand-in's managers (what is drawn).
+        /// </summary>
+        public static IList Managed(Type manager, string name)
+        {
+            return (IList)manager.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         }
 
         #endregion

@@ -11,8 +11,7 @@ namespace ELSAVEL.Tests
         [Fact]
         public void GameStartsOnTheLoadingScreenLetterboxedOnTheDisplay()
         {
-            GameHost host = GameHost.StartNew();
-            host.WaitFrames(2);
+            GameHost host = GameHost.Current;
 
             Rectangle expected = new Rectangle(0, 152, 1280, 720);
             Assert.Equal(expected, host.Run(() => host.Game1.GetProperDestinationRectangle()));
@@ -20,7 +19,7 @@ namespace ELSAVEL.Tests
             Assert.False(host.Game1.IsMouseVisible);
 
             // The first frame shows the loading text in the middle of the view.
-            ScrLoad screen = Assert.IsType<ScrLoad>(host.FirstScreen);
+            ScrLoad screen = Assert.IsType<ScrLoad>(host.Screens[0].Screen);
             Text text = GameHost.Field<Text>(screen, "text");
             Assert.Equal("Loading...", text.DisplayText);
             Assert.Equal(HorizontalAlignment.Center, text.HorizontalAlignment);
