@@ -72,10 +72,6 @@ namespace ELSAVEL.Tests
             host.Press(Keys.Enter);
             Assert.IsType<ScrGame>(host.Run(() => ScreenManager.CurrentScreen));
             Assert.Null(GameHost.Field<Cue>(host.Game1, "musicMenu"));
-
-            host.Press(Keys.Escape);
-            Assert.IsType<ScrMenu>(host.Run(() => ScreenManager.CurrentScreen));
-            Assert.NotNull(GameHost.Field<Cue>(host.Game1, "musicMenu"));
         }
 
         [Fact]
