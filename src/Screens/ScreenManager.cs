@@ -37,9 +37,6 @@ namespace ELSAVEL.Screens
         /// </summary>
         public static void Activity()
         {
-            if (CurrentScreen == null)
-                return;
-
             CurrentScreen.Activity(firstTimeCalled);
             firstTimeCalled = false;
 

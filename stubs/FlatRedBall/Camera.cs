@@ -9,8 +9,8 @@ namespace FlatRedBall
     /// </summary>
     public class Camera : PositionedObject
     {
-        public float OrthogonalWidth { get; set; }
-        public float OrthogonalHeight { get; set; }
+        internal float OrthogonalWidth { get; private set; }
+        public float OrthogonalHeight { get; private set; }
         public Rectangle DestinationRectangle { get; set; }
 
         /// <summary>

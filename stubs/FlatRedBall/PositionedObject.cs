@@ -15,12 +15,12 @@ namespace FlatRedBall
         public Vector3 Position;
         public Vector3 RelativePosition;
         public float RotationZ;
-        public float RelativeRotationZ;
+        internal float RelativeRotationZ;
 
         #endregion
         #region Properties
 
-        public PositionedObject Parent { get; private set; }
+        internal PositionedObject Parent { get; private set; }
 
         public float X { get { return Position.X; } set { Position.X = value; } }
         public float Y { get { return Position.Y; } set { Position.Y = value; } }
@@ -66,7 +66,7 @@ namespace FlatRedBall
         /// <summary>
         /// Moves an attached object to where its parent puts it.
         /// </summary>
-        public void UpdateDependencies()
+        internal void UpdateDependencies()
         {
             if (Parent == null)
                 return;

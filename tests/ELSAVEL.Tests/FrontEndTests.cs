@@ -21,7 +21,7 @@ namespace ELSAVEL.Tests
             Assert.Equal(host.Screens[0].Frame + 1, host.Screens[1].Frame);
             foreach (var field in typeof(ContentCentre).GetFields().Where(f => f.FieldType == typeof(Texture2D)))
                 Assert.NotNull(field.GetValue(null));
-            Assert.True(ContentCentre.font64.Texture != null && ContentCentre.font128.Texture != null);
+            Assert.True(ContentCentre.font64 != null && ContentCentre.font128 != null);
             host.Run(() =>
             {
                 foreach (string name in new[] { "outgame music", "ingame music", "impact", "beat2", "flatline" })

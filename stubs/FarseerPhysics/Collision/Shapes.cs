@@ -6,7 +6,7 @@ namespace FarseerPhysics.Collision.Shapes
     public abstract class Shape
     {
         public float Radius { get; protected set; }
-        public abstract float Area { get; }
+        internal abstract float Area { get; }
     }
 
     /// <summary>
@@ -19,7 +19,7 @@ namespace FarseerPhysics.Collision.Shapes
             Radius = radius;
         }
 
-        public override float Area { get { return MathHelper.Pi * Radius * Radius; } }
+        internal override float Area { get { return MathHelper.Pi * Radius * Radius; } }
     }
 
     /// <summary>
@@ -36,6 +36,6 @@ namespace FarseerPhysics.Collision.Shapes
             Vertex2 = end;
         }
 
-        public override float Area { get { return 0; } }
+        internal override float Area { get { return 0; } }
     }
 }

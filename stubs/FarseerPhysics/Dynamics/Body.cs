@@ -23,7 +23,6 @@ namespace FarseerPhysics.Dynamics
         #endregion
         #region Properties
 
-        public World World { get; private set; }
         public BodyType BodyType { get; set; }
         public object UserData { get; set; }
         public bool SleepingAllowed { get; set; }
@@ -50,7 +49,7 @@ namespace FarseerPhysics.Dynamics
         /// <summary>
         /// Sum of the fixtures' masses (density times area).
         /// </summary>
-        public float Mass
+        internal float Mass
         {
             get
             {
@@ -63,9 +62,8 @@ namespace FarseerPhysics.Dynamics
 
         #endregion
 
-        internal Body(World world)
+        internal Body()
         {
-            World = world;
             FixtureList = new List<Fixture>();
         }
 

@@ -21,7 +21,7 @@ namespace FarseerPhysics.Dynamics
     {
         public Body Body { get; private set; }
         public Shape Shape { get; private set; }
-        public float Density { get; private set; }
+        internal float Density { get; private set; }
         public float Restitution { get; set; }
         public float Friction { get; set; }
 
@@ -45,19 +45,10 @@ namespace FarseerPhysics.Dynamics.Contacts
     /// </summary>
     public class Contact
     {
-        public Fixture FixtureA { get; private set; }
-        public Fixture FixtureB { get; private set; }
-
         /// <summary>
         /// False when a BeforeCollision handler refused the collision.
         /// </summary>
-        public bool Enabled { get; internal set; }
-
-        internal Contact(Fixture fixtureA, Fixture fixtureB)
-        {
-            FixtureA = fixtureA;
-            FixtureB = fixtureB;
-        }
+        internal bool Enabled;
     }
 }
 

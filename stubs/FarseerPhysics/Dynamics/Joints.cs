@@ -5,8 +5,8 @@ namespace FarseerPhysics.Dynamics.Joints
 {
     public abstract class Joint
     {
-        public Body BodyA { get; protected set; }
-        public Body BodyB { get; protected set; }
+        internal Body BodyA { get; set; }
+        internal Body BodyB { get; set; }
 
         /// <summary>
         /// Whether the two joined bodies collide with each other.
@@ -26,8 +26,9 @@ namespace FarseerPhysics.Dynamics.Joints
     /// </summary>
     public class DistanceJoint : Joint
     {
-        public Vector2 LocalAnchorA { get; private set; }
-        public Vector2 LocalAnchorB { get; private set; }
+        readonly Vector2 localAnchorA;
+        readonly Vector2 localAnchorB;
+
         public float Frequency { get; set; }
         public float DampingRatio { get; set; }
         public float Length { get; set; }
@@ -36,14 +37,14 @@ namespace FarseerPhysics.Dynamics.Joints
         {
             BodyA = bodyA;
             BodyB = bodyB;
-            LocalAnchorA = localAnchorA;
-            LocalAnchorB = localAnchorB;
+            this.localAnchorA = localAnchorA;
+            this.localAnchorB = localAnchorB;
             Length = (WorldAnchor(bodyB, localAnchorB) - WorldAnchor(bodyA, localAnchorA)).Length();
         }
 
         internal override void ApplyForces()
         {
-            Vector2 delta = WorldAnchor(BodyB, LocalAnchorB) - WorldAnchor(BodyA, LocalAnchorA);
+            Vector2 delta = WorldAnchor(BodyB, localAnchorB) - WorldAnchor(BodyA, localAnchorA);
             float length = delta.Length();
             if (length < 1e-6f)
                 return;

@@ -27,11 +27,11 @@ namespace FarseerPhysics.Dynamics
 
         #endregion
 
-        public Vector2 Gravity { get; set; }
+        readonly Vector2 gravity;
 
         public World(Vector2 gravity)
         {
-            Gravity = gravity;
+            this.gravity = gravity;
         }
 
         #region Public methods
@@ -71,7 +71,7 @@ namespace FarseerPhysics.Dynamics
 
             foreach (Body body in bodies.Where(b => b.BodyType == BodyType.Dynamic))
             {
-                Vector2 acceleration = body.IgnoreGravity ? Vector2.Zero : Gravity;
+                Vector2 acceleration = body.IgnoreGravity ? Vector2.Zero : gravity;
                 if (body.Mass > 0)
                     acceleration += body.Force / body.Mass;
                 Vector2 velocity = body.LinearVelocity + acceleration * dt;
@@ -88,7 +88,7 @@ namespace FarseerPhysics.Dynamics
 
         internal Body CreateBody()
         {
-            Body body = new Body(this);
+            Body body = new Body();
             bodies.Add(body);
             return body;
         }
@@ -119,7 +119,7 @@ namespace FarseerPhysics.Dynamics
                             Contact contact;
                             if (!contacts.TryGetValue(key, out contact))
                             {
-                                contact = new Contact(fixture, otherFixture);
+                                contact = new Contact();
                                 contacts[key] = contact;
                                 bool enabled = fixture.BeforeCollision == null || fixture.BeforeCollision(fixture, otherFixture);
                                 enabled &= otherFixture.BeforeCollision == null || otherFixture.BeforeCollision(otherFixture, fixture);

@@ -26,8 +26,8 @@ namespace FlatRedBall.Graphics
         #endregion
         #region Properties
 
-        public Texture2D Texture { get; private set; }
-        public int LineHeight { get; private set; }
+        internal Texture2D Texture { get; private set; }
+        internal int LineHeight { get; private set; }
         internal Dictionary<char, Glyph> Glyphs { get; private set; }
 
         #endregion

@@ -25,14 +25,15 @@ namespace FlatRedBall.Graphics
     /// </summary>
     public class Layer
     {
-        public Camera Camera { get; private set; }
         public List<Sprite> Sprites { get; private set; }
         public List<Circle> Circles { get; private set; }
         public List<Polygon> Polygons { get; private set; }
 
+        /// <summary>
+        /// This stand-in draws every sprite through SpriteManager.Camera, so the camera is not kept.
+        /// </summary>
         public Layer(Camera camera)
         {
-            Camera = camera;
             Sprites = new List<Sprite>();
             Circles = new List<Circle>();
             Polygons = new List<Polygon>();

@@ -26,7 +26,7 @@ namespace FlatRedBall.Graphics
     public class Text : PositionedObject
     {
         public string DisplayText { get; set; }
-        public BitmapFont Font { get; set; }
+        internal BitmapFont Font { get; set; }
         public HorizontalAlignment HorizontalAlignment { get; set; } = HorizontalAlignment.Left;
         public VerticalAlignment VerticalAlignment { get; set; } = VerticalAlignment.Center;
 
