@@ -78,7 +78,7 @@ namespace FlatRedBall
 
             SamplerState samplerState = null;
             IEnumerable<PositionedObject> drawn = SpriteManager.Sprites.Where(s => s.Visible).Cast<PositionedObject>()
-                .Concat(TextManager.Texts.Where(t => t.Visible && t.Font != null));
+                .Concat(TextManager.Texts.Where(t => t.Visible));
             foreach (PositionedObject item in drawn.OrderBy(o => o.Z).ToList())
             {
                 Sprite sprite = item as Sprite;
@@ -117,8 +117,6 @@ namespace FlatRedBall
 
         static void DrawSprite(Sprite sprite, Vector2 position, Vector2 scale)
         {
-            if (sprite.Texture == null)
-                return;
             Texture2D texture = sprite.ColorOperation == ColorOperation.ColorTextureAlpha ? WhiteTexture(sprite.Texture) : sprite.Texture;
             int left = (int)System.Math.Round(sprite.LeftTextureCoordinate * texture.Width);
             int top = (int)System.Math.Round(sprite.TopTextureCoordinate * texture.Height);
@@ -135,11 +133,11 @@ namespace FlatRedBall
         {
             BitmapFont font = text.Font;
             Texture2D texture = text.ColorOperation == ColorOperation.ColorTextureAlpha ? WhiteTexture(font.Texture) : font.Texture;
-            int width = font.MeasureWidth(text.DisplayText ?? "");
+            int width = font.MeasureWidth(text.DisplayText);
             float x = text.HorizontalAlignment == HorizontalAlignment.Left ? 0 : text.HorizontalAlignment == HorizontalAlignment.Center ? -width / 2f : -width;
             float y = text.VerticalAlignment == VerticalAlignment.Top ? 0 : text.VerticalAlignment == VerticalAlignment.Center ? -font.LineHeight / 2f : -font.LineHeight;
             Color color = new Color(text.Red, text.Green, text.Blue, text.Alpha);
-            foreach (char c in text.DisplayText ?? "")
+            foreach (char c in text.DisplayText)
             {
                 BitmapFont.Glyph glyph;
                 if (!font.Glyphs.TryGetValue(c, out glyph))

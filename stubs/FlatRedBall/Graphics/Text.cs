@@ -1,7 +1,7 @@
 // Stand-in for FlatRedBall: the members this game calls, written from its callers.
+using System;
 using System.Collections.Generic;
 using System.IO;
-using System;
 
 namespace FlatRedBall.Graphics
 {
