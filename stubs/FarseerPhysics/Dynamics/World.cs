@@ -101,13 +101,14 @@ namespace FarseerPhysics.Dynamics
         void Collide()
         {
             HashSet<(Fixture, Fixture)> touching = new HashSet<(Fixture, Fixture)>();
+            List<Body> statics = bodies.Where(b => b.BodyType == BodyType.Static).ToList();
             foreach (Body body in bodies.Where(b => b.BodyType == BodyType.Dynamic).ToList())
             {
-                foreach (Fixture fixture in body.FixtureList.Where(f => f.Shape is CircleShape).ToList())
+                foreach (Fixture fixture in body.FixtureList.Where(f => f.Shape is CircleShape))
                 {
-                    foreach (Body other in bodies.Where(b => b.BodyType == BodyType.Static && !JoinedWithoutCollision(body, b)).ToList())
+                    foreach (Body other in statics.Where(b => !JoinedWithoutCollision(body, b)))
                     {
-                        foreach (Fixture otherFixture in other.FixtureList.ToList())
+                        foreach (Fixture otherFixture in other.FixtureList)
                         {
                             Vector2 normal;
                             float penetration;
