@@ -5,7 +5,6 @@ using System.Collections.Concurrent;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
-using ELSAVEL;
 using ELSAVEL.Screens;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -140,19 +139,13 @@ namespace ELSAVEL.Tests
         }
 
         /// <summary>
-        /// Waits until the condition, checked on the game thread once a frame, holds; returns the
-        /// frames it took.
+        /// Waits until the condition, checked on the game thread once a frame, holds.
         /// </summary>
-        public int WaitFor(Func<bool> condition, int maxFrames)
+        public void WaitFor(Func<bool> condition, int maxFrames)
         {
             int start = Run(() => frames);
-            int now = start;
             while (!Run(condition))
-            {
-                now = Run(() => frames);
-                Assert.True(now - start < maxFrames, "condition not met in " + maxFrames + " frames");
-            }
-            return Run(() => frames) - start;
+                Assert.True(Run(() => frames) - start < maxFrames, "condition not met in " + maxFrames + " frames");
         }
 
         /// <summary>
@@ -160,7 +153,6 @@ namespace ELSAVEL.Tests
         /// </summary>
         public T MoveTo<T>(Action move) where T : Screen
         {
-            WaitFor(() => !(ScreenManager.CurrentScreen is ScrLoad), 10);
             Screen before = Run(() => ScreenManager.CurrentScreen);
             Run(move);
             WaitFor(() => ScreenManager.CurrentScreen != before, 10);
