@@ -46,6 +46,7 @@ namespace ELSAVEL.Tests
             {
                 Assert.Equal(0, game.Planets.Count % 14);
                 Assert.True(game.Planets.Max(p => p.Y) > game.CameraController.GetViewTop - 40);
+                Assert.Equal(Info.Physics_PlayerDrag, game.Player.PhysicsBody.LinearDamping);
             });
 
             SwingLine left = GameHost.Field<SwingLine>(game.Player, "lineLeft");
@@ -55,7 +56,7 @@ namespace ELSAVEL.Tests
             host.WaitFor(() => !game.Planets.Contains(planet), 300);
             host.KeyUp(Keys.Left);
 
-            // The hero was pulled into the planet: the heavier drag of the overlap holds.
+            // The hero was pulled into the planet: the contact raised the drag, and it holds.
             Assert.DoesNotContain(planet, game.Entities);
             Assert.Equal(Info.PlayerDragAtPlanets, game.Player.PhysicsBody.LinearDamping);
         }
