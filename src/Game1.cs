@@ -5,8 +5,6 @@ using Microsoft.Xna.Framework.Input;
 using ELSAVEL.Others;
 using ELSAVEL.Screens;
 
-
-using Nope = FlatRedBall.Math.MathFunctions;
 using FlatRedBall;
 using FlatRedBall.Graphics;
 using FlatRedBall.Graphics.Animation;

@@ -2,9 +2,6 @@ using System;
 using FlatRedBall;
 using ELSAVEL.Screens;
 
-using Nope = FlatRedBall.Math.MathFunctions;
-using Point3 = Microsoft.Xna.Framework.Point;
-
 namespace ELSAVEL.Entities
 {
     /// <summary>

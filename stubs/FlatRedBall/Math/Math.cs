@@ -6,10 +6,6 @@ namespace FlatRedBall.Math
     public class PositionedObjectList<T> : List<T> where T : PositionedObject
     {
     }
-
-    public static class MathFunctions
-    {
-    }
 }
 
 namespace FlatRedBall.Math.Geometry
