@@ -36,19 +36,19 @@ namespace ELSAVEL
         protected override void Initialize()
         {
             //Set Resolution
-            GraphicsOptions grops = new GraphicsOptions();
+            GraphicsOptions graphicsOptions = new GraphicsOptions();
             // Suspending device resets lets the fullscreen change apply as one reset instead of
             // one per setting.
-            grops.SuspendDeviceReset();
+            graphicsOptions.SuspendDeviceReset();
             // Uses the desktop mode, so the game runs at native size and letterboxes the camera
             // instead of switching display mode.
-            grops.SetFullScreen(GraphicsDevice.Adapter.CurrentDisplayMode.Width, GraphicsDevice.Adapter.CurrentDisplayMode.Height);
-            grops.ResumeDeviceReset();
+            graphicsOptions.SetFullScreen(GraphicsDevice.Adapter.CurrentDisplayMode.Width, GraphicsDevice.Adapter.CurrentDisplayMode.Height);
+            graphicsOptions.ResumeDeviceReset();
 
             //Set FRB options
-            FlatRedBallServices.InitializeFlatRedBall(this, graphicsDeviceMan, grops);
+            FlatRedBallServices.InitializeFlatRedBall(this, graphicsDeviceMan, graphicsOptions);
             // Set after FlatRedBall is initialized with these options.
-            grops.BackgroundColor = Info.backgroundColor;
+            graphicsOptions.BackgroundColor = Info.backgroundColor;
 
             //Calculate Rectangle for full screen display
             Rectangle destRect = GetProperDestinationRectangle();

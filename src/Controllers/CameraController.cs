@@ -9,7 +9,7 @@ namespace ELSAVEL.Controllers
 {
     public class CameraController : PositionedObject
     {
-        ScrGame srcGame;
+        ScrGame scrGame;
         /// <summary>
         /// The camera sits 250 units above the target, which leaves more view ahead of the upward
         /// climb.
@@ -28,7 +28,7 @@ namespace ELSAVEL.Controllers
 
         public CameraController(ScrGame scrGame, Camera camera, PositionedObject target)
         {
-            srcGame = scrGame;
+            this.scrGame = scrGame;
             Camera = camera;
             this.target = target;
             Camera.X = Camera.Y = 0;

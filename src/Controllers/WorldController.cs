@@ -29,7 +29,7 @@ namespace ELSAVEL.Controllers
         const float PlanetYDistance = 375f;
         const float PlanetPositionRandomSpace = 0.2f;
 
-        const float BGLightsYClearence = 2500f;
+        const float WorldHalfWidth = 2500f;
 
         ScrGame scrGame;
         PositionedObject player;
@@ -61,10 +61,9 @@ namespace ELSAVEL.Controllers
 
         public void FillEmptyWorld()
         {
-            // Walls are placed at -2500 and +2500 on the X axis, although the constant's name
-            // refers to Y.
-            new Wall(scrGame, -BGLightsYClearence);
-            new Wall(scrGame, +BGLightsYClearence);
+            // The walls stand at the two edges of the world, at -2500 and +2500 on the X axis.
+            new Wall(scrGame, -WorldHalfWidth);
+            new Wall(scrGame, +WorldHalfWidth);
             
             while (lastPlanetY < scrGame.CameraController.GetViewTop)
             {
@@ -147,7 +146,7 @@ namespace ELSAVEL.Controllers
                 {
                     break;
                 }
-                center = new Vector3(scrGame.CameraController.Camera.X + FlatRedBallServices.Random.Next(5000) - BGLightsYClearence, y - FlatRedBallServices.Random.Next(200) + 100f, Planet.PlanetZ);
+                center = new Vector3(scrGame.CameraController.Camera.X + FlatRedBallServices.Random.Next(5000) - WorldHalfWidth, y - FlatRedBallServices.Random.Next(200) + 100f, Planet.PlanetZ);
 
                 // check if a enough other planets are far enough away
                 int inRange = 0;

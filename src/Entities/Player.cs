@@ -274,15 +274,15 @@ namespace ELSAVEL.Entities
 
                 // The scale is saved before the texture swap and restored after it, so the
                 // closed-eye texture keeps the current scaled size.
-                float distortX = eyeballLeft.ScaleX;
-                float distortY = eyeballLeft.ScaleY;
+                float scaleX = eyeballLeft.ScaleX;
+                float scaleY = eyeballLeft.ScaleY;
                 eyeballLeft.Texture = ContentCentre.texEyeballClosed;
-                eyeballLeft.ScaleX = distortX;
-                eyeballLeft.ScaleY = distortY;
+                eyeballLeft.ScaleX = scaleX;
+                eyeballLeft.ScaleY = scaleY;
                 eyeballLeft.Visible = true;
                 eyeballRight.Texture = ContentCentre.texEyeballClosed;
-                eyeballRight.ScaleX = distortX;
-                eyeballRight.ScaleY = distortY;
+                eyeballRight.ScaleX = scaleX;
+                eyeballRight.ScaleY = scaleY;
                 eyeballRight.Visible = true;
 
                 ContentCentre.SoundBank.GetCue("flatline").Play();
