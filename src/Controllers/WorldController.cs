@@ -146,7 +146,7 @@ namespace ELSAVEL.Controllers
                 {
                     break;
                 }
-                center = new Vector3(scrGame.CameraController.Camera.X + FlatRedBallServices.Random.Next(5000) - WorldHalfWidth, y - FlatRedBallServices.Random.Next(200) + 100f, Planet.PlanetZ);
+                center = new Vector3(scrGame.CameraController.Camera.X + FlatRedBallServices.Random.Next(Info.WorldWidth) - WorldHalfWidth, y - FlatRedBallServices.Random.Next(200) + 100f, Planet.PlanetZ);
 
                 // check if a enough other planets are far enough away
                 int inRange = 0;

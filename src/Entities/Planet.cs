@@ -79,7 +79,7 @@ namespace ELSAVEL.Entities
             // The collision circle is 90% of the visual radius, so a planet of radius 60 collides
             // at 54 before conversion.
             this.fixture = FarseerPhysics.Factories.FixtureFactory.AttachCircle(Radius * 0.9f * ScrGame.toPhysicsConversionRatio, 0.1f, PhysicsBody);
-            fixture.Restitution = 0.2f;
+            fixture.Restitution = Info.PhysicsPlanetBounce;
             fixture.Friction = 0f;
             fixture.AfterCollision += new AfterCollisionEventHandler(AfterCollision);
             State = PlanetStates.Unlocked;
@@ -109,7 +109,7 @@ namespace ELSAVEL.Entities
             // when it is far below, so the active line never loses its anchor.
             if (State == PlanetStates.AboutToDestroy ||
                 ((State == PlanetStates.Unlocked || State == PlanetStates.WasSwungOn) &&
-                  Y < scrGame.CameraController.GetViewBottom - 720 &&
+                  Y < scrGame.CameraController.GetViewBottom - Info.CameraHeight &&
                   scrGame.Player.PhysicsBody.LinearVelocity.Y < 0))
             {
                 DestroyMe = true;

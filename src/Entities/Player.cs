@@ -95,13 +95,13 @@ namespace ELSAVEL.Entities
             PhysicsBody.UserData = this;
             // With sleeping disabled, joints and damping keep acting while the hero moves slowly.
             PhysicsBody.SleepingAllowed = false;
-            PhysicsBody.LinearDamping = 0.5f;
+            PhysicsBody.LinearDamping = Info.Physics_PlayerDrag;
             // Very high angular damping, together with zeroing Rotation each frame in Update,
             // keeps the sprites upright.
             PhysicsBody.AngularDamping = 1000f;
-            PhysicsBody.SetTransform(new Vector2(X, Y) * 0.05f, RotationZ);
+            PhysicsBody.SetTransform(new Vector2(X, Y) * ScrGame.toPhysicsConversionRatio, RotationZ);
             fixture = FixtureFactory.AttachCircle(0.19f, 0.1f, PhysicsBody);
-            fixture.Restitution = 0.2f;
+            fixture.Restitution = Info.Physics_PlayerBounce;
             fixture.Friction = 0f;
             fixture.BeforeCollision += BeforeCollision;
             fixture.AfterCollision += AfterCollision;
@@ -109,7 +109,7 @@ namespace ELSAVEL.Entities
             // Initial upward push of 10 physics units per second, so the climb starts without a
             // swing.
             PhysicsBody.LinearVelocity = Vector2.UnitY * 10;
-            BeatsLeft = 50;
+            BeatsLeft = Info.HeartBeatsAmount;
             gameState = GameStates.running;
         }
 
@@ -136,7 +136,7 @@ namespace ELSAVEL.Entities
             PhysicsBody.Rotation = 0;
             // Converts physics units back to screen units, the inverse of the 0.05 factor used in
             // the constructor.
-            Position = new Vector3(PhysicsBody.Position / 0.05f, Z);
+            Position = new Vector3(PhysicsBody.Position / ScrGame.toPhysicsConversionRatio, Z);
             RotationZ = PhysicsBody.Rotation;
 
             // A line can start a swing only while Locked, and can stop one only while Swinging. A
@@ -185,7 +185,7 @@ namespace ELSAVEL.Entities
                 if (distanceVector.Length() < collidingWith.RadiusPhysics + RadiusPhysics)
                 {
                     // keep it for a bit
-                    PhysicsBody.LinearDamping = 2f;
+                    PhysicsBody.LinearDamping = Info.PlayerDragAtPlanets;
                 }
                 else
                 {

@@ -72,19 +72,19 @@ namespace ELSAVEL.Entities
 
             armStart = SpriteManager.AddSprite(ContentCentre.texArmStart);
             armStart.PixelSize = 0.5f;
-            armStart.ScaleX *= 0.4f;
-            armStart.ScaleY *= 0.4f;
+            armStart.ScaleX *= Player.ScaleFactor;
+            armStart.ScaleY *= Player.ScaleFactor;
             armStart.Visible = false;
 
             armMiddle = SpriteManager.AddSprite(ContentCentre.texArmMiddle);
             armMiddle.PixelSize = 0.5f;
-            armMiddle.ScaleY *= 0.4f;
+            armMiddle.ScaleY *= Player.ScaleFactor;
             armMiddle.Visible = false;
 
             armEnd = SpriteManager.AddSprite(ContentCentre.texArmEnd);
             armEnd.PixelSize = 0.5f;
-            armEnd.ScaleX *= 0.4f;
-            armEnd.ScaleY *= 0.4f;
+            armEnd.ScaleX *= Player.ScaleFactor;
+            armEnd.ScaleY *= Player.ScaleFactor;
             armEnd.Visible = false;
 
             armStartOffset = new Vector3(player.eyeballOffset.X * (lineType == LineTypes.Left ? 1 : -1), player.eyeballOffset.Y, LineZ);
@@ -181,11 +181,11 @@ namespace ELSAVEL.Entities
         public void StartSwinging()
         {
             joint = new DistanceJoint(player.PhysicsBody, planetLockOn.PhysicsBody, Vector2.Zero, Vector2.Zero);
-            joint.Frequency = 0.5f;
-            joint.DampingRatio = 0f;
-            // Multiplying by 0 gives a rest length of 0, so the soft spring (0.5 Hz, undamped)
-            // pulls the hero straight at the planet's centre.
-            joint.Length = (player.PhysicsBody.Position - planetLockOn.PhysicsBody.Position).Length() * 0;
+            joint.Frequency = Info.LineStrength;
+            joint.DampingRatio = Info.LineDamping;
+            // A length fraction of 0 gives a rest length of 0, so the soft spring (0.5 Hz,
+            // undamped) pulls the hero straight at the planet's centre.
+            joint.Length = (player.PhysicsBody.Position - planetLockOn.PhysicsBody.Position).Length() * Info.LineLengthFraction;
             joint.CollideConnected = true;
 
             scrGame.PhysicsWorld.AddJoint(joint);

@@ -63,7 +63,7 @@ namespace ELSAVEL.Entities
             PhysicsBody.LinearDamping = 0f;
             PhysicsBody.AngularDamping = 0f;
             PhysicsBody.Restitution = 0.2f;
-            PhysicsBody.SetTransform(new Vector2(X, 0) * 0.05f, 0f);
+            PhysicsBody.SetTransform(new Vector2(X, 0) * Screens.ScrGame.toPhysicsConversionRatio, 0f);
         }
 
         public override void Destroy(bool forced)
@@ -80,7 +80,7 @@ namespace ELSAVEL.Entities
 
             Y = scrGame.CameraController.Y;
 
-            PhysicsBody.Position = new Vector2(PhysicsBody.Position.X, Y * 0.05f);
+            PhysicsBody.Position = new Vector2(PhysicsBody.Position.X, Y * Screens.ScrGame.toPhysicsConversionRatio);
 
             // scroll with it
             var shift = (scrGame.CameraController.Y - scrGame.CameraController.YPrev) / (spriteFront.ScaleY * 2);

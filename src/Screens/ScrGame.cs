@@ -56,7 +56,7 @@ namespace ELSAVEL.Screens
             Entities = new List<Entity>();
             Planets = new List<Planet>();
             // Gravity is zero, so all motion comes from the initial push, the joints and damping.
-            PhysicsWorld = new World(Vector2.UnitY * -0f);
+            PhysicsWorld = new World(Vector2.UnitY * -Info.PhysicsGravity);
             State = GameStates.Initializing;
         }
         #region Initialize methods
@@ -85,7 +85,7 @@ namespace ELSAVEL.Screens
             if (State == GameStates.Running)
             {
                 // Fixed step of 1/60 s per frame, whatever the real frame time.
-                PhysicsWorld.Step(1f / 60f);
+                PhysicsWorld.Step(1f / Info.PhysicsStepFrequency);
                 PhysicsWorld.ClearForces();
 
                 Entities.ForEach(o => o.Update());

@@ -65,7 +65,7 @@ namespace ELSAVEL.Screens
                 highscoreLabel.Position = new Microsoft.Xna.Framework.Vector3(120, -210, 1);
                 highscoreLabel.HorizontalAlignment = FlatRedBall.Graphics.HorizontalAlignment.Center;
 
-                versionLabel = FlatRedBall.Graphics.TextManager.AddText("v1.1");
+                versionLabel = FlatRedBall.Graphics.TextManager.AddText(Info.VersionText);
                 versionLabel.Position = new Microsoft.Xna.Framework.Vector3(550, -340, 1);
                 // The version label is created hidden and only shown on the credits view.
                 versionLabel.Visible = false;
