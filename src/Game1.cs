@@ -152,8 +152,8 @@ namespace ELSAVEL
             Rectangle destRect = new Rectangle(0, 0, Info.CameraWidth, Info.CameraHeight);
             int w = GraphicsDevice.Adapter.CurrentDisplayMode.Width;
             int h = GraphicsDevice.Adapter.CurrentDisplayMode.Height;
-            float screenRatio = (float)Info.CameraWidth / (float)Info.CameraHeight;
-            float currentScreenRatio = (float)w / (float)h;
+            float screenRatio = (float)Info.CameraWidth / Info.CameraHeight;
+            float currentScreenRatio = (float)w / h;
             if (currentScreenRatio < screenRatio)
             {
                 float newH = w / screenRatio;

@@ -102,7 +102,7 @@ namespace ELSAVEL.Entities
             base.Update();
             // keep in sync with physichs body
             // Position in pixels is 20 times bigger than in game meters
-            this.Position = new Vector3((PhysicsBody.Position) / Screens.ScrGame.toPhysicsConversionRatio, Z);
+            this.Position = new Vector3(PhysicsBody.Position / Screens.ScrGame.toPhysicsConversionRatio, Z);
             base.RotationZ = this.PhysicsBody.Rotation;
 
             // Only free or already used planets are culled. A locked or swung-on planet stays even

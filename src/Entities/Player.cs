@@ -217,7 +217,7 @@ namespace ELSAVEL.Entities
             if (other.Body.UserData is Planet)
             {
                 collidingWith = (Planet)other.Body.UserData;
-                ((Planet)other.Body.UserData).CollisionWithPlayer();
+                collidingWith.CollisionWithPlayer();
             }
         }
 

@@ -61,7 +61,7 @@ namespace ELSAVEL.Screens
                 if (Info.HighScore > 0)
                     highscoreLabel = FlatRedBall.Graphics.TextManager.AddText(string.Format("{0}m", Info.HighScore), ContentCentre.font64);
                 else
-                    highscoreLabel = FlatRedBall.Graphics.TextManager.AddText(string.Format("none", Info.HighScore), ContentCentre.font64);
+                    highscoreLabel = FlatRedBall.Graphics.TextManager.AddText("none", ContentCentre.font64);
                 highscoreLabel.Position = new Microsoft.Xna.Framework.Vector3(120, -210, 1);
                 highscoreLabel.HorizontalAlignment = FlatRedBall.Graphics.HorizontalAlignment.Center;
 
@@ -78,7 +78,7 @@ namespace ELSAVEL.Screens
                     // action again every frame.
                     if (InputManager.Keyboard.KeyReleased(Keys.Left) || InputManager.Xbox360GamePads[0].ButtonReleased(FlatRedBall.Input.Xbox360GamePad.Button.LeftShoulder) ||
                         InputManager.Keyboard.KeyReleased(Keys.Enter) || InputManager.Xbox360GamePads[0].ButtonReleased(FlatRedBall.Input.Xbox360GamePad.Button.Start))
-                        ((Game1)(FlatRedBallServices.Game)).StartGameFromMenu();
+                        ((Game1)FlatRedBallServices.Game).StartGameFromMenu();
                     else if (InputManager.Keyboard.KeyReleased(Keys.Right) || InputManager.Xbox360GamePads[0].ButtonReleased(FlatRedBall.Input.Xbox360GamePad.Button.RightShoulder))
                     {
                         sprite.Texture = ContentCentre.texScreenCredits;
