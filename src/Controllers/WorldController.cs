@@ -29,7 +29,7 @@ namespace ELSAVEL.Controllers
         const float PlanetYDistance = 375f;
         const float PlanetPositionRandomSpace = 0.2f;
 
-        const float WorldHalfWidth = 2500f;
+        const float WorldHalfWidth = Info.WorldWidth / 2f;
 
         ScrGame scrGame;
         PositionedObject player;
